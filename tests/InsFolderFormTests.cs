@@ -48,6 +48,14 @@ namespace DeskController
             return text.Text + " " + text.Enabled + " " + form.Controls["btnFolder"].Enabled;
         }
 
+        /// <summary>
+        /// The four options as the caller reads them back.
+        /// </summary>
+        static string Options(InsFolderForm form)
+        {
+            return form.InstallDriver + " " + form.StartMenu + " " + form.Desktop + " " + form.StartUp;
+        }
+
         static string WithSubfolder(Environment.SpecialFolder folder)
         {
             return Environment.GetFolderPath(folder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + "DeskController10\\";
@@ -61,7 +69,7 @@ namespace DeskController
             Run(form, () => shown = Shown(form));
 
             Assert.Equal(WithSubfolder(Environment.SpecialFolder.ProgramFiles) + " True True", shown);
-            Assert.Equal("True True True False", form.InstallDriver + " " + form.StartMenu + " " + form.Desktop + " " + form.StartUp);
+            Assert.Equal("True True True False", Options(form));
         }
 
         [Fact]
@@ -80,13 +88,12 @@ namespace DeskController
         public void BrowseFillsChosenFolderPlusSubfolderAndCancelKeepsIt()
         {
             InsFolderForm form = new InsFolderForm();
-            Form browser = null;
             string chosen = null, afterCancel = null;
             Run(form,
                 () => Find<Button>(form, "btnFolder").PerformClick(),
                 () => {
                     // The browser's tree starts at Desktop, whose first child is the home folder.
-                    browser = Application.OpenForms[Application.OpenForms.Count - 1];
+                    Form browser = Application.OpenForms[Application.OpenForms.Count - 1];
                     foreach (Control control in browser.Controls) {
                         TreeView tree = control as TreeView;
                         if (tree != null) {
@@ -118,7 +125,7 @@ namespace DeskController
 
             Assert.Equal(DialogResult.Cancel, result);
             Assert.Equal("typed", form.Folder);
-            Assert.Equal("False True False True", form.InstallDriver + " " + form.StartMenu + " " + form.Desktop + " " + form.StartUp);
+            Assert.Equal("False True False True", Options(form));
         }
 
         [Fact]
