@@ -76,15 +76,16 @@ namespace DeskController
 
         private void OnClickFolder(object sender, EventArgs e)
         {
-            FolderBrowserDialog fbd = new FolderBrowserDialog();
-            fbd.SelectedPath = Environment.GetFolderPath(
-                Environment.SpecialFolder.ProgramFiles);
+            using (FolderBrowserDialog fbd = new FolderBrowserDialog()) {
+                fbd.SelectedPath = Environment.GetFolderPath(
+                    Environment.SpecialFolder.ProgramFiles);
 
-            fbd.ShowNewFolderButton = true;
-            if (fbd.ShowDialog() == DialogResult.Cancel)
-                return;
+                fbd.ShowNewFolderButton = true;
+                if (fbd.ShowDialog() == DialogResult.Cancel)
+                    return;
 
-            folder = fbd.SelectedPath;
+                folder = fbd.SelectedPath;
+            }
             UpdateFolderPath();
         }
 
@@ -103,7 +104,7 @@ namespace DeskController
 
             // Only OK with a relative path keeps the dialog open.
             if (DialogResult == DialogResult.OK && !Path.IsPathRooted(folder)) {
-                tooltip.Show("wrong", txtFolder, 0, -60);
+                tooltip.Show(l.GetString("wrong", "Please specify a full path"), txtFolder, 0, -60);
                 e.Cancel = true;                
             }
         }
