@@ -44,8 +44,8 @@ namespace DeskController
         /// </summary>
         static string Shown(Form form)
         {
-            Control text = form.Controls["txtFolder"];
-            return text.Text + " " + text.Enabled + " " + form.Controls["btnFolder"].Enabled;
+            TextBox text = Find<TextBox>(form, "txtFolder");
+            return text.Text + " " + text.Enabled + " " + Find<Button>(form, "btnFolder").Enabled;
         }
 
         /// <summary>
