@@ -24,19 +24,19 @@ namespace DeskController
         public bool StartUp { get { return startup; } }
         public bool Desktop { get { return desktop; } }
 
-        private Localize l;
+        private Localize localize;
 
         public InsFolderForm()
         {
             InitializeComponent();
 
-            l = new Localize("setting");
-            Text = l.GetString("specify", Text);
-            chkDriver.Text = l.GetString("insdriver", chkDriver.Text);
-            chkDesktop.Text = l.GetString("desktop", chkDesktop.Text);
-            chkStartMenu.Text = l.GetString("startmenu", chkStartMenu.Text);
-            chkStartUp.Text = l.GetString("startup", chkStartUp.Text);
-            btnOK.Text = l.GetString("ok", btnOK.Text);
+            localize = new Localize("setting");
+            Text = localize.GetString("specify", Text);
+            chkDriver.Text = localize.GetString("insdriver", chkDriver.Text);
+            chkDesktop.Text = localize.GetString("desktop", chkDesktop.Text);
+            chkStartMenu.Text = localize.GetString("startmenu", chkStartMenu.Text);
+            chkStartUp.Text = localize.GetString("startup", chkStartUp.Text);
+            btnOK.Text = localize.GetString("ok", btnOK.Text);
         }
 
         protected override void OnLoad(EventArgs e)
@@ -104,7 +104,7 @@ namespace DeskController
 
             // Only OK with a relative path keeps the dialog open.
             if (DialogResult == DialogResult.OK && !Path.IsPathRooted(folder)) {
-                tooltip.Show(l.GetString("wrong", "Please specify a full path"), txtFolder, 0, -60);
+                tooltip.Show(localize.GetString("wrong", "Please specify a full path"), txtFolder, 0, -60);
                 e.Cancel = true;                
             }
         }
